@@ -235,7 +235,7 @@ namespace SwimmyFish
 				Mathf.Sin(m_timer * FISH_BOB_SPEED) * FISH_BOB_HEIGHT;
 
 			m_fish.transform.localPosition = new Vector2(FISH_X_OFFSET, m_fishHeight);
-			m_timer += Time.fixedDeltaTime;
+			m_timer += Time.deltaTime;
 
 		}
 
