@@ -51,7 +51,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public const float deltaTime = 1f / 60f;
-		public const float fixedDeltaTime = 0.02f;
 	}
 
 	/// <summary>
