@@ -129,7 +129,7 @@ namespace SwimmyFish
 				return;
 			
 			m_gameState = STATE_GAME_FISH_CRASH;
-			BB_AudioManager.PlaySFX(2);
+			BB_AudioManager.PlaySFX(BB_AudioManager.SFX_DING);
 
 			// Report to game center
 			GameCenterManager.ReportHighscore(m_score, 0);
@@ -146,7 +146,7 @@ namespace SwimmyFish
 			if (m_gameState != STATE_GAME)
 				return;
 
-			BB_AudioManager.PlaySFX(0);
+			BB_AudioManager.PlaySFX(BB_AudioManager.SFX_HM_SCRAPE);
 
 			m_score++;
 			m_bestScore = Mathf.Max(m_bestScore, m_score);
