@@ -276,7 +276,7 @@ namespace SwimmyFish
 					(Pipes)Instantiate(m_pipesPrefab);
 				pipeInstance.transform.parent = transform;
 				pipeInstance.transform.localPosition = 
-					new Vector2(400 + ipadShift, Random.Range(PIPE_SPEED, 200));
+					new Vector2(400 + ipadShift, Random.Range(-200.0f, 200.0f));
 
 				pipeInstance.transform.localScale = Vector3.one;
 				pipeInstance.gameObject.SetActive(true);
